@@ -16,6 +16,7 @@ namespace TALRITIX
         public static string dev_fw_date = "";
         public static string dev_sn = "";
         public static string dev_mb = "";
+        public static string dev_value = "";
         public static string dev_hw = "";
         public static string teds_status_string = "";
         public static string teds_sn_string = "";
@@ -46,6 +47,57 @@ namespace TALRITIX
         {
             int result = c_hid.SearchDevices();
             return result;
+        }
+
+        /// <summary>
+        /// Reads model, variant, TEDS, measuring range, serial number and firmware. Returns 0 on
+        /// success and 1 without a device.
+        /// </summary>
+        public int ReadDevInfo()
+        {
+            byte[] a = c_hid.Request(1);
+            if (a == null)
+            {
+                return 1;
+            }
+            Module1.device = a[1];
+            hw_variante = a[2];
+            Module1.ae703_pm = (Module1.device == 1u && hw_variante == 1);
+            teds_ic = a[3];
+            Module1.teds_active = (teds_ic == 1);
+            dev_mb = string.Format("{0:d}/{1:d}", a[4] + 1, a[5]);
+            dev_sn = string.Format("{0:d}", BitConverter.ToUInt32(a, 6));
+            dev_fw_ver = string.Format("{0:d}.{1:d2}", a[10], a[11]);
+            fw_ver_num = a[10] * 100 + a[11];
+            return 0;
+        }
+
+        /// <summary>
+        /// The read thread. It waits before its first request and checks thread_stopping only at
+        /// the end of a pass, because StartUSBReadThread clears the flag after Start.
+        /// </summary>
+        public void USBThreadTask()
+        {
+            do
+            {
+                Module1.Sleep(200);
+                byte[] a = c_hid.Request(2);
+                if (a != null)
+                {
+                    dev_status = a[1];
+                    int dec = a[6];
+                    dev_value = string.Format("{0:f" + string.Format("{0:d}", dec) + "}", BitConverter.ToInt32(a, 2) / Math.Pow(10, dec));
+                    // The flags stay set until the main form has handled them.
+                    if ((dev_status & 0x20) == 0x20)
+                    {
+                        chg_unit = true;
+                    }
+                    if ((dev_status & 0x40) == 0x40)
+                    {
+                        chg_range = true;
+                    }
+                }
+            } while (!Module1.thread_stopping);
         }
         public void ResetDevFunction(byte mode)
         {

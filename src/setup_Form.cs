@@ -409,7 +409,7 @@ namespace TALRITIX
         {
             int Res;
 
-            Res = ((CFUNC)(null)).ReadDevInfo();
+            Res = new CFUNC().ReadDevInfo();
 
             // A result of 0 from ReadDevInfo counts as success. Only then is the serial number
             // shown in the status bar.

@@ -324,6 +324,19 @@ public partial class status_Form : Form
         SetStatusMask();
     }
 
+    /// <summary>
+    /// The designer texts are German; any other UI language gets English ones.
+    /// </summary>
+    private void ChangeLanguage()
+    {
+        if (System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName != "de")
+        {
+            label1.Text = "Device status";
+            button1.Text = "Close";
+            button2.Text = "Refresh";
+        }
+    }
+
     private void button1_Click(object sender, EventArgs e)
     {
         // Stop polling before closing so no tick updates a closing form.
