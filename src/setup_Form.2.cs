@@ -677,10 +677,10 @@ namespace TALRITIX
 						checkBox233.Checked = true;
 						break;
 					case 14:
-						checkBox230.Checked = true;
+						checkBox234.Checked = true;
 						break;
 					case 15:
-						checkBox231.Checked = true;
+						checkBox235.Checked = true;
 						break;
 					}
 					if (Module1.device == 1u && Module1.ae703_pm)
@@ -777,15 +777,15 @@ namespace TALRITIX
 		private void setup_Form_KeyDown(object sender, KeyEventArgs e)
 		{
 			Module1.bits_nUD2 = 0;
-			if (e.KeyCode == Keys.Control)
+			if (e.Control)
 			{
 				Module1.bits_nUD2 |= 1;
 			}
-			if (e.KeyCode == Keys.Alt)
+			if (e.Alt)
 			{
 				Module1.bits_nUD2 |= 2;
 			}
-			if (e.KeyCode == Keys.Shift)
+			if (e.Shift)
 			{
 				Module1.bits_nUD2 |= 4;
 			}
