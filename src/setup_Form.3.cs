@@ -45,12 +45,13 @@ namespace TALRITIX
 				if (c != 0)
 					unit = unit + c;
 			}
+			// The factor comes first, so that the handlers below can show the user value.
+			textBox23.Text = String.Format("{0:f5}", s[10] / 100000d);
 			textBox24.Text = unit;
 			if (s[5] < comboBox1.Items.Count)
 				comboBox1.SelectedIndex = s[5];
 			if (s[6] < comboBox201.Items.Count)
 				comboBox201.SelectedIndex = s[6];
-			textBox23.Text = String.Format("{0:f5}", s[10] / 100000d);
 
 			checkBox20.Checked = (s[7] & (1 << 0)) != 0;
 			checkBox21.Checked = (s[7] & (1 << 1)) != 0;
