@@ -62,40 +62,38 @@ namespace TALRITIX
 			return r;
 		}
 
+		// The caller (CUSB_HID) serialises the requests.
 		public byte[] Request(byte[] report)
 		{
-			lock (this)
+			int[] rec = ranges[range];
+			switch (report[0])
 			{
-				int[] rec = ranges[range];
-				switch (report[0])
-				{
-					case 1:
-						byte[] info = { 1, model, variant, teds, (byte)range, (byte)ranges.Count, 0, 0, 0, 0, 2, 5 };
-						BitConverter.GetBytes(4711000u + model).CopyTo(info, 6);
-						return info;
-					case 2:
-						return Value(rec);
-					case 3:
-						sticky = 0;
-						return new byte[] { 3, report[1] };
-					case 4:
-						byte[] ee = new byte[1 + 4 * rec.Length];
-						ee[0] = 4;
-						for (int i = 0; i < rec.Length; i++)
-							BitConverter.GetBytes(rec[i]).CopyTo(ee, 1 + 4 * i);
-						return ee;
-					case 5:
-						range = (range + 1) % ranges.Count;
-						sticky = 0x40;
-						return new byte[] { 5 };
-					case 6:
-						ranges.Add(Factory());
-						range = ranges.Count - 1;
-						sticky = 0x40;
-						return new byte[] { 6 };
-				}
-				return new byte[] { report[0] };
+				case 1:
+					byte[] info = { 1, model, variant, teds, (byte)range, (byte)ranges.Count, 0, 0, 0, 0, 2, 5 };
+					BitConverter.GetBytes(4711000u + model).CopyTo(info, 6);
+					return info;
+				case 2:
+					return Value(rec);
+				case 3:
+					sticky = 0;
+					return new byte[] { 3, report[1] };
+				case 4:
+					byte[] ee = new byte[1 + 4 * rec.Length];
+					ee[0] = 4;
+					for (int i = 0; i < rec.Length; i++)
+						BitConverter.GetBytes(rec[i]).CopyTo(ee, 1 + 4 * i);
+					return ee;
+				case 5:
+					range = (range + 1) % ranges.Count;
+					sticky = 0x40;
+					return new byte[] { 5 };
+				case 6:
+					ranges.Add(Factory());
+					range = ranges.Count - 1;
+					sticky = 0x40;
+					return new byte[] { 6 };
 			}
+			return new byte[] { report[0] };
 		}
 
 		// A triangle wave with a period of 20 s from -120 % up to +120 % of the nominal and back.
