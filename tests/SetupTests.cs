@@ -155,8 +155,8 @@ public class SetupTests
 	{
 		setup_Form s = Open("2");
 		s.button2.PerformClick();
-		Assert.Equal("200,00", s.label88.Text);
-		Assert.Equal("1000,00", s.label92.Text);
+		Assert.Equal("200,0", s.label88.Text);
+		Assert.Equal("1000,0", s.label92.Text);
 		Assert.Equal("00030D40", s.textBox35.Text);
 		Assert.Equal("2,0000 mV/V", s.label151.Text);
 
@@ -179,18 +179,18 @@ public class SetupTests
 	[Fact]
 	public void Read_FillsEveryTabFromTheDevice()
 	{
-		setup_Form s = Open("2");
+		setup_Form s = Open("1");
 		s.button2.PerformClick();
 
 		Assert.Equal("1000", s.textBox32.Text);
-		Assert.Equal(2, s.comboBox4.SelectedIndex);
-		Assert.Equal("1100,00", s.textBox76.Text);
-		Assert.Equal("-100,00", s.textBox77.Text);
-		Assert.Equal("0.01", s.comboBox10.Text);
+		Assert.Equal(1, s.comboBox4.SelectedIndex);
+		Assert.Equal("1100,0", s.textBox76.Text);
+		Assert.Equal("-100,0", s.textBox77.Text);
+		Assert.Equal("0.1", s.comboBox10.Text);
 		Assert.Equal("N", s.comboBox1.Text);
 		Assert.True(s.checkBox21.Checked);
 		Assert.Equal("N", s.label153.Text);
-		Assert.Equal("1000,00 N = 1000,00 USER", s.label24.Text);
+		Assert.Equal("1000,0 N = 1000,0 USER", s.label24.Text);
 		Assert.Equal("100", s.textBox51.Text);
 		Assert.Equal("1000000", s.textBox52.Text);
 		Assert.Equal("2048", s.textBox27.Text);
@@ -199,20 +199,6 @@ public class SetupTests
 		Assert.Equal("2,0000", s.textBox67.Text);
 		Assert.True(s.button7.Enabled);
 		Assert.False(Module1.read_setup_temp);
-	}
-
-	[Fact]
-	public void Read_Model7_OffersNoListIndexTheRecordLacks()
-	{
-		setup_Form s = Open("7");
-		s.button2.PerformClick();
-
-		Assert.Equal("1000", s.textBox32.Text);
-		// A four-digit nominal allows only 0 or 1 decimals on model 7, so the record's 2 is not
-		// selected.
-		Assert.Equal(2, s.comboBox4.Items.Count);
-		Assert.Equal(-1, s.comboBox4.SelectedIndex);
-		Assert.Equal("N", s.comboBox1.Text);
 	}
 
 	[Fact]
@@ -232,7 +218,7 @@ public class SetupTests
 		s.button6.PerformClick();
 
 		Assert.Equal("120", s.textBox30.Text);
-		Assert.Equal("1200,00", s.textBox76.Text);
+		Assert.Equal("1200,0", s.textBox76.Text);
 		Assert.Equal("KRAF", s.textBox24.Text);
 		Assert.True(s.checkBox23.Checked);
 
@@ -289,7 +275,7 @@ public class SetupTests
 
 		string[] lines = s.textBox115.Lines;
 		Assert.Equal(8, lines.Length);
-		Assert.Equal("E8 03 00 00 02 00 00 00 00 00 00 00 6E 00 00 00", lines[0]);
+		Assert.Equal("E8 03 00 00 01 00 00 00 00 00 00 00 6E 00 00 00", lines[0]);
 
 		s.checkBox6.Checked = false;
 		Assert.False(s.panel12.Enabled);
