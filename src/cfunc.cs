@@ -112,9 +112,8 @@ namespace TALRITIX
         public int StartUSBReadThread()
         {
             
-            // The new thread runs on a separate CFUNC instance, so this object's trd stays null
-            // and its AbortUSBReadThread cannot stop that thread.
-            CFUNC c_func = new CFUNC();
+            // The thread runs on this instance, so that AbortUSBReadThread can stop it through trd.
+            CFUNC c_func = this;
             //Create an instance of the delegate and point it to USBThreadTask
             ThreadStart job = new ThreadStart(c_func.USBThreadTask);
            

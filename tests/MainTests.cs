@@ -48,6 +48,12 @@ public class MainTests
 		string last = CFUNC.dev_value;
 		App.Until(() => false, 600);
 		Assert.Equal(last, CFUNC.dev_value);
+
+		// The CFUNC that starts the thread can abort it.
+		CFUNC c = new CFUNC();
+		c.StartUSBReadThread();
+		c.AbortUSBReadThread();
+		Assert.True(c.trd.Join(2000));
 	}
 
 	static status_Form OpenStatus(Main_Form m)
