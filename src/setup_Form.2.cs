@@ -561,7 +561,7 @@ namespace TALRITIX
 					}
 				}
 			}
-			else
+			else if (comboBox201.SelectedIndex != 8)
 			{
 				textBox23.Enabled = true;
 				checkBox220.Enabled = true;
@@ -581,13 +581,12 @@ namespace TALRITIX
 				checkBox234.Enabled = true;
 				checkBox235.Enabled = true;
 			}
-			// The first switch follows comboBox1 and the second follows comboBox201, so the box
-			// ticked in each group depends on a different combo.
+			// Both switches follow comboBox201, the combo whose selection locked the boxes above.
 			if (Module1.device == 1u)
 			{
 				if (!Module1.ae703_pm)
 				{
-					switch (comboBox1.SelectedIndex)
+					switch (comboBox201.SelectedIndex)
 					{
 					case 0:
 						checkBox20.Checked = true;

@@ -130,8 +130,9 @@ namespace TALRITIX
 			}
 
 			// Restores the previous step position. The new list has the same length at every
-			// index, so the position stays valid.
-			if(TALRITIX.Module1.read_setup_temp == false)
+			// index, so the position stays valid; an empty list, for a decimal index without
+			// steps, keeps none.
+			if(TALRITIX.Module1.read_setup_temp == false && SelItem < comboBox10.Items.Count)
 				comboBox10.SelectedIndex = SelItem;
 		}
 
@@ -1020,10 +1021,11 @@ namespace TALRITIX
 			// Waits one second before reading the setup back from the device.
 			Module1.Sleep(1000); 
 
-			// The loading flag is left raised after this read.
+			// The loading flag is raised only while the read fills the controls.
 			Module1.read_setup_temp = true;
 			ReadSetup();
 			ShowSetupData();
+			Module1.read_setup_temp = false;
 
 			if(button3.Enabled == false)
 				button3.Enabled = true;
@@ -1037,6 +1039,7 @@ namespace TALRITIX
 			Module1.read_setup_temp = true;
 			ReadSetup();
 			ShowSetupData();
+			Module1.read_setup_temp = false;
 
 			if(button3.Enabled == false)
 				button3.Enabled = true;

@@ -100,6 +100,10 @@ public class SetupTests
 		Assert.True(s.textBox23.Enabled);
 		Assert.True(s.checkBox21.Enabled);
 		Assert.Equal("USER, kN, mV/V", s.label153.Text);
+
+		// The unscaled unit picked in comboBox201 leaves comboBox1's box cleared.
+		s.comboBox201.SelectedIndex = 8;
+		Assert.False(s.checkBox22.Checked);
 	}
 
 	[Fact]
@@ -117,7 +121,9 @@ public class SetupTests
 		Assert.False(s.checkBox229.Enabled);
 		Assert.False(s.checkBox229.Checked);
 
+		s.comboBox201.SelectedIndex = 0;
 		s.comboBox201.SelectedIndex = 8;
+		Assert.False(s.textBox23.Enabled);
 		Assert.True(s.checkBox228.Checked);
 		Assert.False(s.checkBox222.Enabled);
 		Assert.False(s.checkBox228.Enabled);
@@ -258,9 +264,11 @@ public class SetupTests
 
 		s.button19.PerformClick();
 		Assert.Equal("1000", s.textBox32.Text);
+		Assert.False(Module1.read_setup_temp);
 		Assert.True(App.Until(() => m.toolStripStatusLabel2.Text == "Messbereich 2/2", 2000));
 
 		s.button18.PerformClick();
+		Assert.False(Module1.read_setup_temp);
 		Assert.True(App.Until(() => m.toolStripStatusLabel2.Text == "Messbereich 1/2", 2000));
 	}
 
