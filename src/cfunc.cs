@@ -2,7 +2,6 @@ using Microsoft.VisualBasic;
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using ZedGraph;
@@ -160,7 +159,7 @@ namespace TALRITIX
         {
         }
         
-        public void ShowDevMB([MarshalAs(UnmanagedType.U1)] Boolean mode)
+        public void ShowDevMB(Boolean mode)
         {
             Main_Form frm;
             // The open form is looked up by name; if it is not open, frm is null and the exception

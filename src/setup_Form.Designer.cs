@@ -9,7 +9,7 @@ namespace TALRITIX
 			InitializeComponent();
 		}
 
-		private void bjk()
+		private void DisposeComponents()
 		{
 			if (components != null)
 				components.Dispose();

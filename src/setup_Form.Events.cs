@@ -1,7 +1,5 @@
 using System;
 using System.Globalization;
-using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace TALRITIX
@@ -799,16 +797,16 @@ namespace TALRITIX
 		}
 
 		/// <summary>
-		/// When disposing, bjk runs first. The finally block makes sure the base disposal still
-		/// happens even if bjk throws.
+		/// When disposing, DisposeComponents runs first. The finally block makes sure the base
+		/// disposal still happens even if DisposeComponents throws.
 		/// </summary>
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool e)
+		protected override void Dispose(bool disposing)
 		{
-			if (e)
+			if (disposing)
 			{
 				try
 				{
-					bjk();
+					DisposeComponents();
 				}
 				finally
 				{
