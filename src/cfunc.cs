@@ -102,31 +102,29 @@ namespace TALRITIX
         {
             // This creates a new, unshown form rather than using the open one; only mode 4
             // triggers a reset.
-            Main_Form tt = new Main_Form();
+            Main_Form frm = new Main_Form();
             if (mode == 4)
             {
-                tt.ResetDev(4);
+                frm.ResetDev(4);
             }
        }
         public int StartUSBReadThread()
         {
             
             // The thread runs on this instance, so that AbortUSBReadThread can stop it through trd.
-            CFUNC c_func = this;
             //Create an instance of the delegate and point it to USBThreadTask
-            ThreadStart job = new ThreadStart(c_func.USBThreadTask);
+            ThreadStart job = new ThreadStart(USBThreadTask);
            
             //Create a thread object that has the above delegate as its parameter
-            c_func.trd = new Thread(job);
+            trd = new Thread(job);
             // A background thread does not keep the process alive after the main form closes.
-            c_func.trd.IsBackground = true;
+            trd.IsBackground = true;
             // The counter only gives each read thread a distinct name, such as "Thread 3" on the
             // third start.
             Module1.pj = Module1.pj + 1;
-            c_func.trd.Name = "Thread " + string.Format("{0:d}", Module1.pj);
-            int threadId = c_func.trd.ManagedThreadId;
+            trd.Name = "Thread " + string.Format("{0:d}", Module1.pj);
             
-            c_func.trd.Start();
+            trd.Start();
 
             // These flags are set after Start, so the new thread may briefly see the previous
             // state.
@@ -139,8 +137,8 @@ namespace TALRITIX
         {
             // Reads the state without changing it; despite the name, the thread is never
             // suspended.
-            System.Threading.ThreadState iknow = (System.Threading.ThreadState)this.trd.ThreadState;
-            string state = iknow.ToString();
+            System.Threading.ThreadState threadState = this.trd.ThreadState;
+            string state = threadState.ToString();
             int threadId = this.trd.ManagedThreadId;
            
             return 0;

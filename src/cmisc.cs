@@ -28,19 +28,19 @@ namespace TALRITIX
                         ch = s[s.Length - fb - 1];
                         if ((ch >= 'A') && (ch <= 'F'))
                         {
-                            ch = (char)((uint)(ch - 55));
+                            ch = (char)(ch - 55);
                         }
                         else if ((ch >= 'a') && (ch <= 'f'))
                         {
-                            ch = (char)((uint)(ch - 87));
+                            ch = (char)(ch - 87);
                         }
                         else
                         {
                             // Any character that is not a hex letter is treated as a decimal
                             // digit.
-                            ch = (char)((uint)(ch - 48));
+                            ch = (char)(ch - 48);
                         }
-                        val = ((uint)ch) * m;
+                        val = ch * m;
                         sum = sum + val;
                         // Beyond eight digits the weight wraps around in uint arithmetic.
                         m = m * 0x10;
@@ -92,11 +92,10 @@ namespace TALRITIX
         {
             double norm_val;
             int norm_1;
-            double norm_mult = nachkomma;
 
             // Scaling by ten to the power of nachkomma lets the integer cast round to that many
             // places: 1.236 with 2 gives 123.6, then 124, then 1.24.
-            norm_val = Math.Pow(10, norm_mult) * val;
+            norm_val = Math.Pow(10, nachkomma) * val;
 
             if (norm_val > 0)
             {
@@ -106,7 +105,7 @@ namespace TALRITIX
             {
                 norm_1 = (int)(norm_val - 0.5);
             }
-            norm_val = norm_1 / Math.Pow(10, norm_mult);
+            norm_val = norm_1 / Math.Pow(10, nachkomma);
 
             return norm_val;
         }
@@ -122,8 +121,7 @@ namespace TALRITIX
           
             if ((Module1.device == Module1.UIR120_420) || (Module1.device == Module1.UIR120_20) || (Module1.device == Module1.UI1))
             {
-                double val_3 = val;
-                if (val_3 < 1)
+                if (val < 1)
                 {
                     vorkomma = 0;
                 }
@@ -132,8 +130,8 @@ namespace TALRITIX
                     do
                     {
                         vorkomma = vorkomma + 1;
-                        val_3 = val_3 / 10;
-                    } while (val_3 >= 1);
+                        val = val / 10;
+                    } while (val >= 1);
                 }
             }
               

@@ -219,8 +219,7 @@ namespace TALRITIX
 		/// </summary>
 		private void checkBox8_CheckedChanged(object sender, EventArgs e)
 		{
-			bool expected = true;
-			if (checkBox8.Checked == expected)
+			if (checkBox8.Checked)
 			{
 				textBox113.Enabled = true;
 			}
@@ -736,8 +735,7 @@ namespace TALRITIX
 		/// </summary>
 		private void checkBox6_CheckedChanged(object sender, EventArgs e)
 		{
-			bool expected = true;
-			if (checkBox6.Checked == expected)
+			if (checkBox6.Checked)
 			{
 				panel12.Enabled = true;
 				button26.Enabled = true;

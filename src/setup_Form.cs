@@ -226,22 +226,22 @@ namespace TALRITIX
 			Temp		= Convert.ToInt32(textBox32.Text);
 			SelItem		= comboBox4.SelectedIndex; 
 			str_value	= Temp;
-			calc_value	= (float)((float)(Convert.ToDouble(textBox41.Text) * str_value / 100));
+			calc_value	= (float)(Convert.ToDouble(textBox41.Text) * str_value / 100);
 			newnumber	= "{" + "0:f" + String.Format("{0:d}", SelItem ) + "}";
 			label87.Text = String.Format(newnumber, calc_value);
-			calc_value	= (float)((float)(Convert.ToDouble(textBox43.Text) * str_value / 100));
+			calc_value	= (float)(Convert.ToDouble(textBox43.Text) * str_value / 100);
 			newnumber	= "{" + "0:f" + String.Format("{0:d}", SelItem ) + "}";
 			label88.Text = String.Format(newnumber, calc_value);
-			calc_value	= (float)((float)(Convert.ToDouble(textBox45.Text) * str_value / 100));
+			calc_value	= (float)(Convert.ToDouble(textBox45.Text) * str_value / 100);
 			newnumber	= "{" + "0:f" + String.Format("{0:d}", SelItem ) + "}";
 			label89.Text = String.Format(newnumber, calc_value);
-			calc_value	= (float)((float)(Convert.ToDouble(textBox47.Text) * str_value / 100));
+			calc_value	= (float)(Convert.ToDouble(textBox47.Text) * str_value / 100);
 			newnumber	= "{" + "0:f" + String.Format("{0:d}", SelItem ) + "}";
 			label90.Text = String.Format(newnumber, calc_value);
-			calc_value	= (float)((float)(Convert.ToDouble(textBox49.Text) * str_value / 100));
+			calc_value	= (float)(Convert.ToDouble(textBox49.Text) * str_value / 100);
 			newnumber	= "{" + "0:f" + String.Format("{0:d}", SelItem ) + "}";
 			label91.Text = String.Format(newnumber, calc_value);
-			calc_value	= (float)((float)(Convert.ToDouble(textBox51.Text) * str_value / 100));
+			calc_value	= (float)(Convert.ToDouble(textBox51.Text) * str_value / 100);
 			newnumber	= "{" + "0:f" + String.Format("{0:d}", SelItem ) + "}";
 			label92.Text = String.Format(newnumber, calc_value);
 		}
@@ -274,7 +274,7 @@ namespace TALRITIX
 			// Devices 1 and 7 allow 0 to 4 decimals for a one-digit nominal, down to 0 decimals
 			// for five digits. Device 2 allows one more decimal at each length. Any other device
 			// leaves the list empty.
-			switch((int)Module1.device)
+			switch(Module1.device)
 			{
 				case 1:
 				case 7:
@@ -345,12 +345,11 @@ namespace TALRITIX
         /// </summary>
         public void SetupResetDev()
         {
-            bool b_one = true;
             Form ResForm = Application.OpenForms["Main_Form"];
 
             // Shows the wait label before the blocking reset. The property setter repaints at once
             // so the label is visible.
-            ResetWaitLabel = b_one;
+            ResetWaitLabel = true;
             // Raises the loading flag so that change handlers ignore the control updates made
             // during the reset.
             Module1.read_setup_temp = true;
@@ -359,7 +358,7 @@ namespace TALRITIX
             {
                 (ResForm as Main_Form).ResetDev(1);
             }
-            else if (Module1.teds_active == b_one)
+            else if (Module1.teds_active)
             {
                 (ResForm as Main_Form).ResetDev(2);
             }
@@ -373,7 +372,6 @@ namespace TALRITIX
         /// </summary>
         public void SetupResetDevBA6xx()
         {
-            bool b_one = true;
             Form ResForm = Application.OpenForms["Main_Form"];
 
             Module1.read_setup_temp = true;
@@ -382,7 +380,7 @@ namespace TALRITIX
             {
                 (ResForm as Main_Form).ResetDev(1);
             }
-            else if (Module1.teds_active == b_one)
+            else if (Module1.teds_active)
             {
                 (ResForm as Main_Form).ResetDev(2);
             }
@@ -562,9 +560,7 @@ namespace TALRITIX
             get{	return false;}
             set
             {
-                bool b_true = true;
-
-                if (value == b_true)
+                if (value)
                 {
                     tabControl1.SelectedTab = tabPage3;
                     this.Refresh();
@@ -577,9 +573,7 @@ namespace TALRITIX
             get{	return false;}
             set
             {
-                bool b_true = true;
-
-                if (value == b_true)
+                if (value)
                 {
                     tabControl1.SelectedTab = tabPage1;
                     this.Refresh();
@@ -599,8 +593,6 @@ namespace TALRITIX
 
 		private void button2_Click(object sender, System.EventArgs e)
 		{
-			bool bol_true = true;
-
 			// Raises the loading flag so that the change handlers do not recompute values while
 			// ReadSetup and ShowSetupData fill the controls.
 			Module1.read_setup_temp = true;
@@ -612,20 +604,18 @@ namespace TALRITIX
 			button3.Enabled = true;
 			button6.Enabled = true;
 			button7.Enabled = true;
-			if(CUSB_HID.connect_dev == bol_true)
+			if(CUSB_HID.connect_dev)
 				button2.Enabled = true;
 		}
 
 		private void button5_Click(object sender, System.EventArgs e)
 		{
-			bool bol_true = true;
-
 			// setup_mode is cleared while values restart after the reset and set again afterwards.
 			// Polling is only restarted if the device is connected and CFUNC.run is false.
 			SetupResetDev();
 			Module1.setup_mode = false; 
 
-			if(CUSB_HID.connect_dev == bol_true && CFUNC.run == false)
+			if(CUSB_HID.connect_dev && CFUNC.run == false)
 				RestartStartValuesSetup();
       
 			Module1.setup_mode = true;
@@ -1009,9 +999,8 @@ namespace TALRITIX
 
 		private void panel6_DoubleClick(object sender, System.EventArgs e)
 		{
-			bool Temp = true;
 			// The hidden panel opens only in supervisor mode.
-			if(Module1.supervisor == Temp)
+			if(Module1.supervisor)
 				panel1.Visible = true;
 		}
 
@@ -1105,11 +1094,10 @@ namespace TALRITIX
 		private void tabControl1_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			int ix_tabpage=0;
-			bool bol_true = true;
 
 			// Supervisor mode shows one more tab, which moves the device-7 page from index 2 to
 			// index 3.
-			if(Module1.supervisor == bol_true)
+			if(Module1.supervisor)
 				ix_tabpage=3;
 			else
 				if(Module1.supervisor == false)

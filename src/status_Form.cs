@@ -53,10 +53,9 @@ public partial class status_Form : Form
 
     private void DisposeComponents()
     {
-        System.ComponentModel.IContainer container = components;
-        if (container != null)
+        if (components != null)
         {
-            container.Dispose();
+            components.Dispose();
         }
     }
 
@@ -218,7 +217,7 @@ public partial class status_Form : Form
         // Read once so the hex text and all eight boxes come from the same value.
         byte b = CFUNC.dev_status;
         label2.Text = $"0x{b:X2}";
-        if ((byte)(b & 1) == 1)
+        if ((b & 1) == 1)
         {
             checkBox1.Checked = true;
         }
@@ -226,7 +225,7 @@ public partial class status_Form : Form
         {
             checkBox1.Checked = false;
         }
-        if ((byte)(b & 2) == 2)
+        if ((b & 2) == 2)
         {
             checkBox2.Checked = true;
         }
@@ -234,7 +233,7 @@ public partial class status_Form : Form
         {
             checkBox2.Checked = false;
         }
-        if ((byte)(b & 4) == 4)
+        if ((b & 4) == 4)
         {
             checkBox3.Checked = true;
         }
@@ -242,7 +241,7 @@ public partial class status_Form : Form
         {
             checkBox3.Checked = false;
         }
-        if ((byte)(b & 8) == 8)
+        if ((b & 8) == 8)
         {
             checkBox4.Checked = true;
         }
@@ -250,7 +249,7 @@ public partial class status_Form : Form
         {
             checkBox4.Checked = false;
         }
-        if ((byte)(b & 0x10) == 16)
+        if ((b & 0x10) == 16)
         {
             checkBox5.Checked = true;
         }
@@ -258,7 +257,7 @@ public partial class status_Form : Form
         {
             checkBox5.Checked = false;
         }
-        if ((byte)(b & 0x20) == 32)
+        if ((b & 0x20) == 32)
         {
             checkBox6.Checked = true;
         }
@@ -266,7 +265,7 @@ public partial class status_Form : Form
         {
             checkBox6.Checked = false;
         }
-        if ((byte)(b & 0x40) == 64)
+        if ((b & 0x40) == 64)
         {
             checkBox7.Checked = true;
         }
@@ -274,7 +273,7 @@ public partial class status_Form : Form
         {
             checkBox7.Checked = false;
         }
-        if ((byte)(b & 0x80) == 128)
+        if ((b & 0x80) == 128)
         {
             checkBox8.Checked = true;
         }
