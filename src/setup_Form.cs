@@ -1080,7 +1080,7 @@ namespace TALRITIX
 			int Temp = 0;
 
 			// Only devices 3 to 6 require an integer here. For the others, any text is accepted.
-			if(Module1.device == 3 || Module1.device == 4 || Module1.device == 5 || Module1.device == 6)
+			if(Module1.device == 3 || Module1.device == Module1.UIR120_420 || Module1.device == Module1.UIR120_20 || Module1.device == Module1.UI1)
 			{
 				if(!int.TryParse(textBox2.Text, System.Globalization.NumberStyles.Integer, System.Globalization.NumberFormatInfo.CurrentInfo, out Temp))
 				{

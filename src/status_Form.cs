@@ -299,9 +299,9 @@ public partial class status_Form : Form
                 checkBox8.Text = "Bit 7 - ";
                 checkBox8.Enabled = false;
                 break;
-            case 4u:
-            case 5u:
-            case 6u:
+            case Module1.UIR120_420:
+            case Module1.UIR120_20:
+            case Module1.UI1:
             case 10u:
                 checkBox1.Text = "Bit 0 - ";
                 checkBox6.Text = "Bit 5 - Max";
