@@ -40,15 +40,15 @@ namespace TALRITIX
 		{
 			string newnumber;
 			double str_value;
-			int SeletedItem	= 0;
+			int SelectedItem	= 0;
 			int Temp1		= 0;
 
 			Temp1			= Convert.ToInt32(textBox32.Text);
-			SeletedItem		= comboBox4.SelectedIndex;
+			SelectedItem		= comboBox4.SelectedIndex;
 			// Uses 100d so the division is done in floating point. Integer division would turn
 			// 110/100 into 1.
 			str_value		= Convert.ToInt32(textBox30.Text) / 100d * Temp1;
-			newnumber		= "{" + "0:f" + String.Format("{0:d}", SeletedItem) + "}";
+			newnumber		= "{" + "0:f" + String.Format("{0:d}", SelectedItem) + "}";
 			textBox76.Text	= String.Format(newnumber, str_value);
 			label76.Text	= String.Format(newnumber, str_value);
 		}
@@ -61,13 +61,13 @@ namespace TALRITIX
 		{
 			string newnumber;
 			double str_value;
-			int SeletedItem	= 0;
+			int SelectedItem	= 0;
 			int Temp1		= 0;
 
 			Temp1			= Convert.ToInt32(textBox32.Text);
-			SeletedItem		= comboBox4.SelectedIndex;
+			SelectedItem		= comboBox4.SelectedIndex;
 			str_value		= Convert.ToInt32(textBox29.Text) / 100d * Temp1 * -1d;
-			newnumber		= "{" + "0:f" + String.Format("{0:d}", SeletedItem) + "}";
+			newnumber		= "{" + "0:f" + String.Format("{0:d}", SelectedItem) + "}";
 			textBox77.Text	= String.Format(newnumber, str_value);
 			label77.Text	= String.Format(newnumber, str_value);
 		}
