@@ -351,7 +351,7 @@ namespace TALRITIX
 				return;
 
 			newnumber = "{" + "0:f" + String.Format("{0:d}", comboBox4.SelectedIndex) + "}";
-			label24.Text = String.Format(newnumber, (double)nominal) + " " + comboBox1.Text + " = "
+			label24.Text = String.Format(newnumber, nominal) + " " + comboBox1.Text + " = "
 				+ String.Format(newnumber, nominal * factor) + " " + textBox24.Text;
 		}
 
